@@ -1,10 +1,8 @@
 using CommonAI.Zone;
 using CommonAI.Zone.ZoneEditor;
 using CommonAIEditor.Scene;
-using CommonAIEditor.Skill;
 using CommonFroms.G2D;
 using CommonFroms.G2D.DataGrid;
-using CommonFroms.G2D.Tree;
 using CommonLang;
 using CommonLang.Concurrent;
 using CommonLang.File;
@@ -14,7 +12,6 @@ using CommonLang.Protocol;
 using CommonLang.XCSV;
 using CommonLang.Xml;
 using GameEditorPlugin;
-using GameEditorPlugin.Tools;
 using GameEditorPlugin.Utils;
 using GameEditorPlugin.Win32.Runtime;
 using GameEditorPluginServer;

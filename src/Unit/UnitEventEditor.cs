@@ -6,7 +6,6 @@ using CommonAIEditor.EventEditor;
 using CommonAIEditor.Properties;
 using CommonFroms.G2D;
 using CommonFroms.G2D.DataGrid;
-using CommonFroms.WinForm;
 using CommonLang;
 using CommonLang.Xml;
 using System;
