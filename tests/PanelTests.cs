@@ -105,6 +105,8 @@ namespace CommonAIEditor.Tests
             Ui.Raise(grid, "OnPropertyValueChanged", new PropertyValueChangedEventArgs(name, "a"));
             Assert.Equal("(1)b", node.Text);
             Assert.NotNull(Ui.GridItem(grid, "Damage"));
+            grid.Refresh();
+            Assert.Equal("b", Ui.GridItem(grid, "Name").Value);
         }
 
         [Fact]

@@ -110,6 +110,10 @@ namespace CommonAIEditor.Tests
             Ui.Raise(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 52, 62, 0));
             Ui.Raise(panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 52, 62, 0));
             Assert.Equal(50, scene.Data.Regions[0].X);
+            PropertyGrid grid = Ui.All<PropertyGrid>(scene).First();
+            Assert.Equal(50f, Ui.GridItem(grid, "X").Value);
+            Ui.Raise(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 300, 300, 0));
+            Assert.NotNull(Ui.GridItem(grid, "XCount"));
             Ui.Click(scene, "事件");
             SceneEventEditor events = Ui.Open<SceneEventEditor>();
             Ui.Click(events, "添加");

@@ -45,7 +45,7 @@ namespace CommonFroms.G2D.DataGrid
         }
 
         public PropertyDescriptorCollection GetProperties() { return GetProperties(null); }
-        public object GetPropertyOwner(PropertyDescriptor pd) { return data; }
+        public object GetPropertyOwner(PropertyDescriptor pd) { return this; }
         public AttributeCollection GetAttributes() { return AttributeCollection.Empty; }
         public string GetClassName() { return data.GetType().Name; }
         public string GetComponentName() { return null; }

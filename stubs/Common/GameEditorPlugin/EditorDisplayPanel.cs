@@ -81,6 +81,10 @@ namespace GameEditorPlugin.Win32.Editor
                 dragPos = new PointF(selected.X, selected.Y);
                 SendToEditor(selected);
             }
+            else if (scene != null)
+            {
+                SendToEditor(scene);
+            }
             Invalidate();
         }
 
