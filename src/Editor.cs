@@ -1464,7 +1464,7 @@ namespace CommonAIEditor
 
         private void btn_SetTemplateConfig_Click(object sender, EventArgs e)
         {
-            // The field editor works on CFG itself. The result is adopted and saved only on OK
+            // The field editor works on a copy of CFG. The result is adopted and saved only on OK
             // with a non-null object.
             G2DFieldEditor editor = new G2DFieldEditor(CFG.GetType(), CFG, false);
             if (editor.ShowDialog(this) == DialogResult.OK)

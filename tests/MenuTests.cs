@@ -164,6 +164,10 @@ namespace CommonAIEditor.Tests
             Ui.Answer(Ui.SetField("StartGold", 77));
             Ui.Click(editor, "扩展参数");
             Assert.Contains("<StartGold>77</StartGold>", File.ReadAllText(Ui.Data + "/config_ext.xml"));
+            Ui.Answer(Ui.SetField("StartGold", 999, "取消"), Ui.Press("确定"));
+            Ui.Click(editor, "扩展参数");
+            Ui.Click(editor, "扩展参数");
+            Assert.Contains("<StartGold>77</StartGold>", File.ReadAllText(Ui.Data + "/config_ext.xml"));
         }
 
         [Fact]

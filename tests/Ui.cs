@@ -223,15 +223,15 @@ namespace CommonAIEditor.Tests
             };
         }
 
-        /// <summary>Edits a field in the dialog's property grid and presses OK.</summary>
-        public static Action<Form> SetField(string label, object value)
+        /// <summary>Edits a field in the dialog's property grid and presses OK (or the button named).</summary>
+        public static Action<Form> SetField(string label, object value, string button = "确定")
         {
             return f =>
             {
                 PropertyGrid grid = All<PropertyGrid>(f).First();
                 GridItem item = GridItem(grid, label);
                 item.PropertyDescriptor.SetValue(item.Parent.Value ?? grid.SelectedObject, value);
-                Press("确定")(f);
+                Press(button)(f);
             };
         }
 

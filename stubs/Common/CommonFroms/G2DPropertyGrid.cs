@@ -5,9 +5,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CommonLang.Xml;
 
 namespace CommonFroms.G2D.DataGrid
 {
@@ -304,8 +306,15 @@ namespace CommonFroms.G2D.DataGrid
             this.Text = type.Name;
             this.Size = new System.Drawing.Size(500, 600);
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Controls.Add(new G2DPropertyGrid() { Dock = DockStyle.Fill, Enabled = !readOnly, SelectedObject = new G2DPropertyDescriptor(obj) });
-            AddOkCancel(this, true).Click += (s, e) => EditObject = obj;
+            object copy;
+            using (MemoryStream ms = new MemoryStream())
+            {
+                XmlUtil.SaveToXML(ms, obj, false);
+                ms.Position = 0;
+                copy = XmlUtil.LoadFromXML(ms, obj.GetType());
+            }
+            this.Controls.Add(new G2DPropertyGrid() { Dock = DockStyle.Fill, Enabled = !readOnly, SelectedObject = new G2DPropertyDescriptor(copy) });
+            AddOkCancel(this, true).Click += (s, e) => EditObject = copy;
         }
 
         /// <summary>Adds a bottom bar with 确定 (and 取消); returns the OK button.</summary>
