@@ -61,27 +61,27 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J15_ExportAllRunsResBuilderAndCopiesItsOutputToTheRememberedFolder()
+        public void J15_ExportAllPacksTheParentsDataAndCopiesItToTheRememberedFolder()
         {
             Ui.Init();
-            string target = Ui.Root + "/export";
+            Ui.Write("units", new UnitInfo() { ID = 1 });
+            // The program folder is root/bin, so the data root is its parent; ResBuilder.exe runs in the working folder.
+            string bin = Ui.Root + "/bin", target = Ui.Root + "/export", cwd = Environment.CurrentDirectory;
+            Directory.CreateDirectory(bin);
             Directory.CreateDirectory(target);
-            File.WriteAllText(Ui.Bin + "/lastSave.cfg", target);
-            // ResBuilder.exe packs the data folder of the program folder it runs in.
-            Directory.CreateDirectory(Ui.Bin + "/data/units");
-            File.WriteAllText(Ui.Bin + "/data/units/1.xml", "<UnitInfo/>");
+            File.Copy(Ui.Bin + "/ResBuilder.exe", bin + "/ResBuilder.exe");
+            File.WriteAllText(bin + "/lastSave.cfg", target);
+            Environment.CurrentDirectory = bin;
             try
             {
-                Editor editor = Ui.Open();
-                Ui.Click(editor, "导出所有配置");
-                Assert.True(File.Exists(target + "/e1.bin"));
-                Assert.True(File.Exists(target + "/ex.bin"));
+                Ui.Click(Ui.Open(), "导出所有配置");
             }
             finally
             {
-                File.Delete(Ui.Bin + "/lastSave.cfg");
-                Directory.Delete(Ui.Bin + "/data", true);
+                Environment.CurrentDirectory = cwd;
             }
+            Assert.Contains("units/1.xml", File.ReadAllText(target + "/e1.bin"));
+            Assert.True(File.Exists(target + "/ex.bin"));
         }
 
         [Fact]
