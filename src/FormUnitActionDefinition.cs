@@ -50,6 +50,11 @@ namespace CommonAIEditor
             cancel.Text = "取消";
             cancel.DialogResult = DialogResult.Cancel;
             this.CancelButton = cancel;
+            // 按钮随文字大小, 编辑器字体较高时也能显示文字
+            foreach (Button button in new Button[] { add, del, ok, cancel })
+            {
+                button.AutoSize = true;
+            }
             FlowLayoutPanel buttons = new FlowLayoutPanel();
             buttons.Dock = DockStyle.Bottom;
             buttons.AutoSize = true;

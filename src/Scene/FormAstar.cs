@@ -37,7 +37,9 @@ namespace CommonAIEditor.Scene
             status.Text = "点击选择起点";
             this.Controls.Add(panel);
             this.Controls.Add(status);
-            this.ClientSize = new Size(Math.Min(panel.Width + 20, 800), Math.Min(panel.Height + status.Height + 20, 600));
+            // 窗口至少能显示整行状态文字
+            int statusWidth = TextRenderer.MeasureText("路径长度: " + data.XCount * data.YCount + " (点击重新开始)", this.Font).Width;
+            this.ClientSize = new Size(Math.Min(Math.Max(panel.Width, statusWidth) + 20, 800), Math.Min(panel.Height + status.Height + 20, 600));
         }
 
         private TerrainDefinitionMap.MapBlockBrush GetBrush(int x, int y)
