@@ -422,7 +422,7 @@ namespace CommonAIEditor
 
                 // The summary lists every item in the group before the user confirms, so the user
                 // sees which objects may come to share references.
-                if (MessageBox.Show("确定要配平数据?\n" + dumpInfo.ToString(), "集合内所有数据结构将会一致！") == DialogResult.OK)
+                if (MessageBox.Show("确定要配平数据?\n" + dumpInfo.ToString(), "集合内所有数据结构将会一致！", MessageBoxButtons.OKCancel) == DialogResult.OK)
                 {
                     dumpInfo.Clear();
 

@@ -907,7 +907,7 @@ namespace CommonAIEditor
                 ignore = ignores.Contains(src.FullName);
                 if (!ignore)
                 {
-                    this.Text = string.Format("复制资源 : " + src, this.Value, this.Maximum, src);
+                    this.Text = string.Format("复制资源 : {2}", this.Value, this.Maximum, src);
                 }
             }
 
@@ -1571,16 +1571,19 @@ namespace CommonAIEditor
             dialog.Filter = "REC战报文件(*.rec)|*.rec|所有文件(*.*)|*.*";
             if (dialog.ShowDialog() == DialogResult.OK)
             {
+                FileStream fs = null;
                 try
                 {
-                    // The stream is handed to the replay form and is not closed by this method.
-                    FileStream fs = new FileStream(dialog.FileName, FileMode.Open, FileAccess.Read);
+                    // The stream is handed to the replay form and is not closed by this method
+                    // unless the replay fails to start.
+                    fs = new FileStream(dialog.FileName, FileMode.Open, FileAccess.Read);
                     FormRuntimeGameReplay form = new FormRuntimeGameReplay();
                     form.StartPlay(Editor.DataDir, fs);
                     form.Show();
                 }
                 catch (Exception ee)
                 {
+                    if (fs != null) fs.Close();
                     MessageBox.Show(ee.Message);
                 }
             }

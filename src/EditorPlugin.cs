@@ -71,8 +71,6 @@ namespace CommonAIEditor
             {
                 if (!String.IsNullOrEmpty(edit_dll))
                 {
-                    // The default plugin exists only when edit_plugin is set; with no setting both
-                    // plugin fields stay null and InitDataPath throws on them.
                     mDefaultGameEditorPlugin = new Plugins.Win32.Win32EditorGamePlugin();
 
                     try
@@ -92,6 +90,12 @@ namespace CommonAIEditor
                     // PluginDLL is null here when no data add-in was configured.
                     mGameEditorPlugin.PluginDLL = PluginDLL;
                     mDefaultGameEditorPlugin.PluginDLL = PluginDLL;
+                }
+                else
+                {
+                    // With no edit_plugin setting the built-in Win32 plugin serves as both.
+                    mDefaultGameEditorPlugin = new Plugins.Win32.Win32EditorGamePlugin();
+                    mGameEditorPlugin = new Plugins.Win32.Win32EditorGamePlugin();
                 }
             }
             catch (Exception e)

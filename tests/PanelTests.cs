@@ -131,6 +131,9 @@ namespace CommonAIEditor.Tests
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1, Attack = new AttackProp() { Damage = 5 } },
                 new UnitInfo() { ID = 2, Attack = new AttackProp() { Damage = 5 } }, new UnitInfo() { ID = 3, Attack = new AttackProp() { Damage = 6 } });
+            Ui.Answer(Ui.Press("Cancel"));
+            Ui.Menu(units.TreeRoot, "配平数据");
+            Assert.NotSame(units.GetNodeData("1").Attack, units.GetNodeData("2").Attack);
             Ui.Answer(Ui.Ok, Ui.Note);
             Ui.Menu(units.TreeRoot, "配平数据");
             Assert.Same(units.GetNodeData("1").Attack, units.GetNodeData("2").Attack);

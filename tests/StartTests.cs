@@ -31,6 +31,12 @@ namespace CommonAIEditor.Tests
             Assert.True(File.Exists(Ui.Data + "/ver.md5"));
             Assert.True(File.Exists(Ui.Data + "/units/1.xml"));
             Assert.False(File.Exists(Ui.Root + "/language.csv"));
+            // With no edit_plugin setting the program still starts, on the built-in Win32 plugin.
+            File.Delete(Ui.Data + "/ver.md5");
+            string config = Ui.Root + "/bin/CommonAIEditor.exe.config";
+            File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"edit_plugin\" value=\"GamePlugin.dll\"", "key=\"edit_plugin\" value=\"\""));
+            Assert.Equal("exited", Ui.RunExe(60, "auto"));
+            Assert.True(File.Exists(Ui.Data + "/ver.md5"));
         }
 
         [Fact]

@@ -235,13 +235,13 @@ namespace CommonAIEditor.Tests
             };
         }
 
-        /// <summary>Runs the built program in a folder of its own: bin/ holds the program, the folder is its data root.</summary>
+        /// <summary>Runs the built program in a folder of its own: bin/ holds the program, the folder is its data root. Files already in bin/ are kept.</summary>
         public static string RunExe(int seconds, params string[] args)
         {
             string dir = Root + "/bin";
             Directory.CreateDirectory(dir);
             foreach (string f in Directory.GetFiles(Bin).Where(f => f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".config")))
-                File.Copy(f, dir + "/" + Path.GetFileName(f), true);
+                if (!File.Exists(dir + "/" + Path.GetFileName(f))) File.Copy(f, dir + "/" + Path.GetFileName(f));
             var p = Process.Start(new ProcessStartInfo("mono", "CommonAIEditor.exe " + string.Join(" ", args)) { WorkingDirectory = dir, UseShellExecute = false });
             bool exited = p.WaitForExit(seconds * 1000);
             if (!exited) p.Kill();

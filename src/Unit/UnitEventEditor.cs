@@ -98,10 +98,12 @@ namespace CommonAIEditor.Unit
             UnitEvent src = mData.GetEvent(srcName);
             // The dialog works on a copy of the list and starts with the event named srcName
             // preselected.
-            G2DListSelectEditor<UnitEvent> editor = new G2DListSelectEditor<UnitEvent>(new List<UnitEvent>(mData.Events), src);
-            if (editor.ShowDialog() == DialogResult.OK)
+            using (G2DListSelectEditor<UnitEvent> editor = new G2DListSelectEditor<UnitEvent>(new List<UnitEvent>(mData.Events), src))
             {
-                return editor.SelectedObject;
+                if (editor.ShowDialog() == DialogResult.OK)
+                {
+                    return editor.SelectedObject;
+                }
             }
             // Returns null when the dialog is cancelled.
             return null;
