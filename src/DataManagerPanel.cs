@@ -533,8 +533,7 @@ namespace CommonAIEditor
             G2DTreeNode<T> node = GetChildMenuNode();
             if (node != null)
             {
-                DialogResult dr = MessageBox.Show("确认删除: " + node.Text, "确认", MessageBoxButtons.OKCancel);
-                if (dr == DialogResult.OK)
+                if (MessageBox.Show("确认删除: " + node.Text, "确认", MessageBoxButtons.OKCancel) == DialogResult.OK)
                 {
                     node.RemoveFromParent();
                 }
@@ -576,7 +575,7 @@ namespace CommonAIEditor
                 G2DTreeNode<T> node = e.Node as G2DTreeNode<T>;
                 // The data is wrapped before it goes into the property grid; a click on a group
                 // clears the grid, so a group's properties are never edited here.
-                this.propertyGrid.SelectedObject = (new G2DPropertyDescriptor(node.Data));
+                this.propertyGrid.SelectedObject = new G2DPropertyDescriptor(node.Data);
             }
             else
             {
@@ -665,7 +664,7 @@ namespace CommonAIEditor
 
         private void propertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e) //属性改变的处理事件
         {
-            G2DTreeNode<T> node = (treeView.SelectedNode) as G2DTreeNode<T>;
+            G2DTreeNode<T> node = treeView.SelectedNode as G2DTreeNode<T>;
             if (node != null)
             {
                 // The node is redrawn after a property edit so that changes to the ID or name show

@@ -401,7 +401,7 @@ namespace CommonAIEditor
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
-            };
+            }
         }
         /// <summary>
         /// FileMode.Create truncates an existing file. Errors are shown in a message box and
@@ -411,8 +411,7 @@ namespace CommonAIEditor
         {
             try
             {
-                String path = file.FullName;
-                using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write))
+                using (FileStream fs = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
                 {
                     XmlUtil.SaveToXML(fs, obj, true);
                 }
@@ -420,7 +419,7 @@ namespace CommonAIEditor
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
-            };
+            }
         }
         private void saveCFG()
         {
@@ -446,13 +445,11 @@ namespace CommonAIEditor
         /// </summary>
         public DataManagerPanel<T> GetTemplateManager<T>() where T : class, ITemplateData, new()
         {
-            Type type = typeof(T);
-            return template_panels[type] as DataManagerPanel<T>;
+            return template_panels[typeof(T)] as DataManagerPanel<T>;
         }
         public TreeNode GetTemplateManagerTreeRoot<T>() where T : class, ITemplateData, new()
         {
-            Type type = typeof(T);
-            DataManagerPanel<T> panel = template_panels[type] as DataManagerPanel<T>;
+            DataManagerPanel<T> panel = template_panels[typeof(T)] as DataManagerPanel<T>;
             if (panel != null)
             {
                 return panel.TreeRoot;
@@ -473,8 +470,7 @@ namespace CommonAIEditor
         }
         public T GetTemplateByType<T>(int id) where T : class, ITemplateData, new()
         {
-            Type type = typeof(T);
-            DataManagerPanel<T> panel = template_panels[type] as DataManagerPanel<T>;
+            DataManagerPanel<T> panel = template_panels[typeof(T)] as DataManagerPanel<T>;
             if (panel != null)
             {
                 return panel.GetNodeData(id.ToString());
@@ -958,7 +954,7 @@ namespace CommonAIEditor
             /// The editor comes from the static Instance, not a constructor argument.
             /// </summary>
             private readonly Editor editor = Editor.Instance;
-            private CommonLang.Concurrent.AtomicInteger mNodeProgress = new CommonLang.Concurrent.AtomicInteger(0);//读取节点进度
+            private AtomicInteger mNodeProgress = new AtomicInteger(0);//读取节点进度
             public LoadDataTask()
             {
                 this.Title = "加载中...";
@@ -1013,7 +1009,7 @@ namespace CommonAIEditor
             private bool check;
             private readonly Editor editor;
             private readonly EditorTemplatesData all_nodes;
-            private readonly List<System.IO.FileInfo> plugin_files;
+            private readonly List<FileInfo> plugin_files;
 
             private string mState = "";
 
@@ -1189,7 +1185,7 @@ namespace CommonAIEditor
             /// characters. The path is cut relative to DataDir. Every listed file must sit under
             /// DataDir, or the Substring returns a wrong path or throws when the path is shorter.
             /// </summary>
-            private void genResourceVersion(List<System.IO.FileInfo> gen_md5_files)
+            private void genResourceVersion(List<FileInfo> gen_md5_files)
             {
                 DirectoryInfo root = new DirectoryInfo(Editor.DataDir);
                 StringBuilder builder = new StringBuilder();
@@ -1210,10 +1206,10 @@ namespace CommonAIEditor
                 File.WriteAllText(Editor.DataDir + "\\ver.md5", builder.ToString(),CUtils.UTF8);
             }
 
-            private List<System.IO.FileInfo> checkPlugins()
+            private List<FileInfo> checkPlugins()
             {
-                List<System.IO.FileInfo> files = new List<System.IO.FileInfo>();
-                TemplateManager.Factory.Formula.ListXCSVFiles(new System.IO.DirectoryInfo(Editor.DataDir), files);
+                List<FileInfo> files = new List<FileInfo>();
+                TemplateManager.Factory.Formula.ListXCSVFiles(new DirectoryInfo(Editor.DataDir), files);
                 return files;
             }
         }
@@ -1285,7 +1281,7 @@ namespace CommonAIEditor
                 get { return progress.Value; }
             }
 
-            private CommonLang.Concurrent.AtomicInteger progress = new CommonLang.Concurrent.AtomicInteger(0);
+            private AtomicInteger progress = new AtomicInteger(0);
 
 
             private CsvTable table = new CsvTable();
@@ -1377,11 +1373,11 @@ namespace CommonAIEditor
 
         private void sceneBtn_DoubleClickNode(object sender, TreeNodeMouseClickEventArgs e)
         {
-            OpenScene(scenes.GetSelectedNode(), new CommonAIEditor.Plugins.Win32.Win32ScenePlugin());
+            OpenScene(scenes.GetSelectedNode(), new Plugins.Win32.Win32ScenePlugin());
         }
         private void sceneBtn_OpenNodeWin32_Click(object sender, EventArgs e)
         {
-            OpenScene(scenes.GetSelectedNode(), new CommonAIEditor.Plugins.Win32.Win32ScenePlugin());
+            OpenScene(scenes.GetSelectedNode(), new Plugins.Win32.Win32ScenePlugin());
         }
         private void sceneBtn_OpenNode_Click(object sender, EventArgs e)
         {
@@ -1414,8 +1410,7 @@ namespace CommonAIEditor
             SceneData select = scenes.GetSelectedData();
             if (select != null)
             {
-                IGameEditorPlugin plugin = EditorPlugin.CurrentPlugin;
-                plugin.RunLocalPlay(EditorPlugin.DefaultPlugin, new DirectoryInfo(Editor.DataDir), select.ID, false);
+                EditorPlugin.CurrentPlugin.RunLocalPlay(EditorPlugin.DefaultPlugin, new DirectoryInfo(Editor.DataDir), select.ID, false);
             }
         }
 
@@ -1424,8 +1419,7 @@ namespace CommonAIEditor
             SceneData select = scenes.GetSelectedData();
             if (select != null)
             {
-                IGameEditorPlugin plugin = EditorPlugin.CurrentPlugin;
-                plugin.RunServerPlay(EditorPlugin.DefaultPlugin, new DirectoryInfo(Editor.DataDir), select.ID);
+                EditorPlugin.CurrentPlugin.RunServerPlay(EditorPlugin.DefaultPlugin, new DirectoryInfo(Editor.DataDir), select.ID);
             }
         }
 
@@ -1434,8 +1428,7 @@ namespace CommonAIEditor
             SceneData select = scenes.GetSelectedData();
             if (select != null)
             {
-                IGameEditorPlugin plugin = EditorPlugin.CurrentPlugin;
-                plugin.RunLocalPlay(EditorPlugin.DefaultPlugin, new DirectoryInfo(Editor.DataDir), select.ID, true);
+                EditorPlugin.CurrentPlugin.RunLocalPlay(EditorPlugin.DefaultPlugin, new DirectoryInfo(Editor.DataDir), select.ID, true);
             }
         }
         private void sceneBtn_LoadREC_Click(object sender, EventArgs e)
@@ -1450,10 +1443,9 @@ namespace CommonAIEditor
             {
                 try
                 {
-                    IGameEditorPlugin plugin = EditorPlugin.CurrentPlugin;
                     // Force 0 picks the test actor. GetTestActorTemplateID falls back to template
                     // 1.
-                    plugin.RunTest(EditorPlugin.DefaultPlugin, Editor.DataDir, select.ID, Editor.GetTestActorTemplateID(select, 0));
+                    EditorPlugin.CurrentPlugin.RunTest(EditorPlugin.DefaultPlugin, Editor.DataDir, select.ID, Editor.GetTestActorTemplateID(select, 0));
                 }
                 catch (Exception ee)
                 {
@@ -1472,7 +1464,7 @@ namespace CommonAIEditor
                 if (editor.EditObject != null)
                 {
                     // If EditObject is not a Config, the `as` cast sets CFG to null.
-                    CFG = editor.EditObject as CommonAI.Zone.Config;
+                    CFG = editor.EditObject as Config;
                     saveCFG(CFG, SaveCfgFile);
                 }
             }
@@ -1495,7 +1487,7 @@ namespace CommonAIEditor
             {
                 if (editor.EditObject != null)
                 {
-                    ExtCFG = editor.EditObject as CommonAI.Zone.ICommonConfig;
+                    ExtCFG = editor.EditObject as ICommonConfig;
                     saveCFG(ExtCFG, SaveCfgExtFile);
                 }
             }
@@ -1533,7 +1525,7 @@ namespace CommonAIEditor
             UnitEventTemplate data = unit_events.GetSelectedData();
             if (data != null)
             {
-                CommonAIEditor.Unit.UnitEventEditor eventEditor = new CommonAIEditor.Unit.UnitEventEditor(unit_events, data);
+                Unit.UnitEventEditor eventEditor = new Unit.UnitEventEditor(unit_events, data);
                 // Closing the event editor always saves it; there is no discard path.
                 eventEditor.FormClosed += (sender2, e2) =>
                 {

@@ -44,7 +44,7 @@ namespace CommonAIEditor
                     InstanceZoneFactory datafac = ReflectionUtil.LoadInterfaceFromDLL<InstanceZoneFactory>(PluginDLL);
                     if( datafac == null ) throw new Exception(data_dll);
 
-                    CommonAI.Zone.TemplateManager.setFactory(datafac);
+                    TemplateManager.setFactory(datafac);
                 }
             } catch (Exception e)
             {
@@ -118,10 +118,9 @@ namespace CommonAIEditor
             {
                 Editor.SetDataRoot(System.IO.Path.GetFullPath(Application.StartupPath + "\\.."));
             }
-            var codec = TemplateManager.MessageCodec;
             // Writes every message format to codec.txt in the data root on each start, overwriting
             // any earlier file.
-            System.IO.File.WriteAllText(Editor.EditorRootDir + "/codec.txt", codec.ListAll(""));
+            System.IO.File.WriteAllText(Editor.EditorRootDir + "/codec.txt", TemplateManager.MessageCodec.ListAll(""));
 
             mGameEditorPlugin.DataRoot = Editor.EditorRootDir;
             mDefaultGameEditorPlugin.DataRoot = Editor.EditorRootDir;

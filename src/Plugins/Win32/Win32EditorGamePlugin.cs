@@ -15,13 +15,13 @@ namespace CommonAIEditor.Plugins.Win32
    {
       public event PluginMessageHandler OnGetPluginMessage;
 
-      private Win32ScenePlugin.Win32EditorPanel panel;
+      private Win32EditorPanel panel;
 
       public Win32ScenePlugin()
       {
          // One panel per scene plugin; it reads this plugin's events on every call, so handlers
          // added after construction still take effect.
-         panel = new Win32ScenePlugin.Win32EditorPanel(this);
+         panel = new Win32EditorPanel(this);
       }
       public bool EnableRight
       {
