@@ -237,7 +237,7 @@ namespace CommonAIEditor
         /// task reads the panel fields directly. The modal progress dialog blocks until all panels
         /// have loaded.
         /// </summary>
-        private void InitAllTempaltes()
+        private void InitAllTemplates()
         {
             units = new DataManagerPanel<UnitInfo>("单位", Editor.DataDir + "/units", Editor.EditorSettingDir + "/units", imageList1, "icons_tool_bar2.png", tabPageUnits.ImageKey);
             skills = new DataManagerPanel<SkillTemplate>("技能", Editor.DataDir + "/skills", Editor.EditorSettingDir + "/skills", imageList1, "icons_tool_bar2.png", this.tabPageSkills.ImageKey);
@@ -322,10 +322,10 @@ namespace CommonAIEditor
 
                     btn_sceneRun.DropDownItems.Add(new ToolStripSeparator());
 
-                    ToolStripMenuItem btn_sceneRunEMU2 = new ToolStripMenuItem("运行并录制战报(Win32)");
-                    btn_sceneRunEMU2.Size = new System.Drawing.Size(136, 22);
-                    btn_sceneRunEMU2.Click += new System.EventHandler(this.sceneBtn_RunREC_Click);
-                    btn_sceneRun.DropDownItems.Add(btn_sceneRunEMU2);
+                    ToolStripMenuItem btn_sceneRunREC = new ToolStripMenuItem("运行并录制战报(Win32)");
+                    btn_sceneRunREC.Size = new System.Drawing.Size(136, 22);
+                    btn_sceneRunREC.Click += new System.EventHandler(this.sceneBtn_RunREC_Click);
+                    btn_sceneRun.DropDownItems.Add(btn_sceneRunREC);
 
                     ToolStripMenuItem btn_sceneLoadREC = new ToolStripMenuItem("播放战报(Win32)");
                     btn_sceneLoadREC.Size = new System.Drawing.Size(136, 22);
@@ -1330,7 +1330,7 @@ namespace CommonAIEditor
 
                 loadCFG();
                 InitAllResNode();
-                InitAllTempaltes();
+                InitAllTemplates();
                 // In autoSave mode the editor saves everything, stores panel status and disposes
                 // itself without user interaction.
                 if (autoSave)
@@ -1585,8 +1585,8 @@ namespace CommonAIEditor
         {
             // ResBuilder.exe is resolved against the working directory. The export blocks until it
             // exits.
-            Process pp = Process.Start("ResBuilder.exe");
-            pp.WaitForExit();
+            Process resBuilder = Process.Start("ResBuilder.exe");
+            resBuilder.WaitForExit();
 
 
             String exportDir = null;

@@ -118,22 +118,22 @@ namespace CommonAIEditor.Plugins.Win32
       {
          // A test run always starts without recording; data_dir and actorTemplateID only affect
          // which scene directory is opened.
-         var tt = new FormRuntimeGameLocal(new DirectoryInfo(data_dir), sceneID, false);
-         tt.Show();
+         var form = new FormRuntimeGameLocal(new DirectoryInfo(data_dir), sceneID, false);
+         form.Show();
       }
 
       public void RunLocalPlay(IGameEditorPlugin d, DirectoryInfo data_dir, int sceneID, bool recorder)
       {
-         var tt = new FormRuntimeGameLocal(data_dir, sceneID, recorder);
-         tt.Show();
+         var form = new FormRuntimeGameLocal(data_dir, sceneID, recorder);
+         form.Show();
       }
 
       public void RunServerPlay(IGameEditorPlugin d, DirectoryInfo data_dir, int sceneID)
       {
          // Each call opens a separate non-modal window, so repeated calls run several sessions at
          // once.
-         var tt = new FormServer(data_dir, sceneID, null);
-         tt.Show();
+         var form = new FormServer(data_dir, sceneID, null);
+         form.Show();
       }
    }
 }
