@@ -14,7 +14,7 @@ namespace CommonAIEditor.Tests
     public class MenuTests
     {
         [Fact]
-        public void J13_SaveAllWritesDataConfigsTablesAndVersion()
+        public void SaveAllWritesDataConfigsTablesAndVersion()
         {
             Ui.Init();
             File.Copy(Ui.Bin + "/data.xls", Ui.Data + "/data.xls");
@@ -42,7 +42,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J14_SaveAndCheckPassesRoundTripsAndWritesConflictFilesOnAMismatch()
+        public void SaveAndCheckPassesRoundTripsAndWritesConflictFilesOnAMismatch()
         {
             Ui.Init();
             Ui.Write("skills", new SkillTemplate() { ID = 2, Name = "s" });
@@ -61,7 +61,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J15_ExportAllPacksTheParentsDataAndCopiesItToTheRememberedFolder()
+        public void ExportAllPacksTheParentsDataAndCopiesItToTheRememberedFolder()
         {
             Ui.Init();
             Ui.Write("units", new UnitInfo() { ID = 1 });
@@ -85,7 +85,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J16_LanguageFileReplacesTextsAndSkipsUnknownTemplates()
+        public void LanguageFileReplacesTextsAndSkipsUnknownTemplates()
         {
             Ui.Init();
             Ui.Write("items", new ItemTemplate() { ID = 7, Name = "sword" });
@@ -111,7 +111,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J17_UnusedResourcesReportCountsUsedUnusedAndMissing()
+        public void UnusedResourcesReportCountsUsedUnusedAndMissing()
         {
             Editor editor = WithResources();
             Ui.Answer(Ui.Note);
@@ -127,7 +127,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J18_ExportResourcesCopiesDataAndUsedFilesButNeverIntoTheDataFolder()
+        public void ExportResourcesCopiesDataAndUsedFilesButNeverIntoTheDataFolder()
         {
             Editor editor = WithResources();
             Directory.CreateDirectory(Ui.Root + "/export");
@@ -142,7 +142,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J20_CopyAsTextPutsTheSelectedIDOnTheClipboard()
+        public void CopyAsTextPutsTheSelectedIDOnTheClipboard()
         {
             Ui.Init();
             Ui.Write("units", new UnitInfo() { ID = 12 });
@@ -154,7 +154,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J21_GameAndExtendedParametersAreWrittenOnOK()
+        public void GameAndExtendedParametersAreWrittenOnOK()
         {
             Ui.Init();
             Editor editor = Ui.Open();
@@ -171,7 +171,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J22_DefinitionsAreWrittenAndCancelKeepsThem()
+        public void DefinitionsAreWrittenAndCancelKeepsThem()
         {
             Ui.Init();
             Editor editor = Ui.Open();
@@ -190,7 +190,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J28_CloseAsksAndStoresTheTreeState()
+        public void CloseAsksAndStoresTheTreeState()
         {
             Ui.Init();
             Ui.Write("units", new UnitInfo() { ID = 1 }, "单位/g/(1)");

@@ -21,7 +21,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J4_AddTemplateRefusesAUsedID()
+        public void AddTemplateRefusesAUsedID()
         {
             Editor editor;
             var units = Units(out editor);
@@ -35,7 +35,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J5_GroupsAreKeptAfterSaveAndRestart()
+        public void GroupsAreKeptAfterSaveAndRestart()
         {
             Editor editor;
             var units = Units(out editor);
@@ -52,7 +52,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J6_SetIDRefusesAConflict()
+        public void SetIDRefusesAConflict()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1 }, new UnitInfo() { ID = 3 });
@@ -66,7 +66,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J7_DuplicateCopiesBesideTheOriginal()
+        public void DuplicateCopiesBesideTheOriginal()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1, Name = "a" }, new UnitInfo() { ID = 2 });
@@ -80,7 +80,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J8_DeleteRemovesTheFileOnSave()
+        public void DeleteRemovesTheFileOnSave()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1 });
@@ -92,7 +92,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J9_ClickShowsFieldsAndAnEditRefreshesTheTree()
+        public void ClickShowsFieldsAndAnEditRefreshesTheTree()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1, Name = "a" });
@@ -110,7 +110,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J10_DataGridEditsMarkTheDataChanged()
+        public void DataGridEditsMarkTheDataChanged()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1, Name = "a" });
@@ -126,7 +126,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J11_BalanceSharesEqualSubObjects()
+        public void BalanceSharesEqualSubObjects()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1, Attack = new AttackProp() { Damage = 5 } },
@@ -142,7 +142,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J12_DragMovesIntoGroupsButNeverIntoItsOwnDescendant()
+        public void DragMovesIntoGroupsButNeverIntoItsOwnDescendant()
         {
             Editor editor;
             var units = Units(out editor, new UnitInfo() { ID = 1 });

@@ -38,7 +38,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J19_ABattleRecordPlaysItsScene()
+        public void ABattleRecordPlaysItsScene()
         {
             Editor editor;
             string rec = Record(Scene(out editor));
@@ -48,7 +48,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J23_ResourceTabListsAcceptedFilesAndViewsThem()
+        public void ResourceTabListsAcceptedFilesAndViewsThem()
         {
             Ui.Init();
             Directory.CreateDirectory(Ui.Root + "/res");
@@ -71,7 +71,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J24_UnitEventEditorEditsEventsAndKeepsTheTreeLayout()
+        public void UnitEventEditorEditsEventsAndKeepsTheTreeLayout()
         {
             Ui.Init();
             var data = new UnitEventTemplate() { ID = 4 };
@@ -97,7 +97,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J25_SceneEditorAddsRegionsAndEventsAndSavesTheScene()
+        public void SceneEditorAddsRegionsAndEventsAndSavesTheScene()
         {
             Editor editor;
             TreeNode node = Scene(out editor);
@@ -128,7 +128,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J26_RunsOpenTheirWindowsOnTheScene()
+        public void RunsOpenTheirWindowsOnTheScene()
         {
             Editor editor;
             TreeNode node = Scene(out editor);
@@ -142,7 +142,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J27_PathTestGoesAroundBlockedCellsOrSaysThereIsNone()
+        public void PathTestGoesAroundBlockedCellsOrSaysThereIsNone()
         {
             Ui.Init();
             var terrain = new TerrainDefinitionMap();
@@ -166,7 +166,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J29_TemplateIDFieldsPickFromTheCategory()
+        public void TemplateIDFieldsPickFromTheCategory()
         {
             Ui.Init();
             Ui.Write("units", new UnitInfo() { ID = 5, Name = "u" });

@@ -9,7 +9,7 @@ namespace CommonAIEditor.Tests
     public class StartTests
     {
         [Fact]
-        public void J1_StartLoadsAddInsWritesCodecAndShowsTreesInGroups()
+        public void StartLoadsAddInsWritesCodecAndShowsTreesInGroups()
         {
             Ui.Init();
             Ui.Write("units", new UnitInfo() { ID = 1, Name = "hero" }, "单位/英雄/(1)hero");
@@ -23,7 +23,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J2_AutoSavesEverythingAndExits()
+        public void AutoSavesEverythingAndExits()
         {
             Ui.Init();
             Ui.Write("units", new UnitInfo() { ID = 1, Name = "hero" });
@@ -40,7 +40,7 @@ namespace CommonAIEditor.Tests
         }
 
         [Fact]
-        public void J3_GenLanguageWritesTheTemplatesTexts()
+        public void GenLanguageWritesTheTemplatesTexts()
         {
             Ui.Init();
             Ui.Write("items", new ItemTemplate() { ID = 7, Name = "长剑" });
